@@ -117,24 +117,7 @@ namespace GTA
         public bool IsInCdImage => CdImage.Contains(Name);
         public bool IsValid => IsInCdImage;
 
-        // The game's hash of a model name (Jenkins one-at-a-time over the lower case name).
-        public int Hash
-        {
-            get
-            {
-                uint h = 0;
-                foreach (char c in Name.ToLowerInvariant())
-                {
-                    h += c;
-                    h += h << 10;
-                    h ^= h >> 6;
-                }
-                h += h << 3;
-                h ^= h >> 11;
-                h += h << 15;
-                return (int)h;
-            }
-        }
+        public int Hash => Name.ToLowerInvariant().GetHashCode();
 
         public void Request(int timeout)
         {
