@@ -30,15 +30,14 @@ namespace PedSelector
 
                     while ((linha = meuArquivo.ReadLine()) != null)
                     {
-                        if (linha.Length <= 0 || linha.StartsWith("#") || linha.StartsWith("/"))
+                        if (linha.Length <= 0 || linha.StartsWith("#") || linha.StartsWith("/") || !linha.Contains("|"))
                         {
                             continue;
                         }
 
                         String[] splitted = linha.Split('|');
-                        // A duplicate name or a line without '|' throws here, which stops reading;
-                        // entries added before that line stay.
-                        Data.Add(splitted[0], splitted[1]);
+                        // A repeated name keeps the model of its last line.
+                        Data[splitted[0]] = splitted[1];
                     }
                     meuArquivo.Close();
                 }

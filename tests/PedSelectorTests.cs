@@ -128,10 +128,12 @@ public class PedSelectorTests
     }
 
     [Fact]
-    public void LineWithoutBarStopsReadingAndKeepsTheLinesBefore()
+    public void LineWithoutBarIsSkippedAndARepeatedNameTakesItsLastModel()
     {
-        Start("Alpha|ig_one\nbroken\nZed|ig_two\n");
-        Assert.Contains("[notice] Unexpected Error!", output.ToString());
-        Assert.Contains("1 Addon Peds Loaded", Press(Keys.L));
+        Start("Alpha|ig_two\nbroken\nAlpha|ig_one\nZed|ig_two\n");
+        Assert.Equal("", output.ToString());
+        Assert.Contains("2 Addon Peds Loaded", Press(Keys.L));
+        Press(Keys.Enter, Keys.Enter);
+        Assert.Equal("ig_one", Player.Model.Name);
     }
 }
