@@ -17,8 +17,8 @@ namespace PedSelector
     /// </summary>
     public class PedSelector : Script
     {
-        private bool GAW = false;
-        private bool MHS = false;
+        private bool loadAllWeapons = false;
+        private bool neverDies = false;
 
         /// <summary>
         /// Every WeaponHash enum value, taken once when the script is created and handed out in
@@ -51,7 +51,7 @@ namespace PedSelector
         {
             // This assigns the flag rather than only setting it, so unticking the option also
             // turns invincibility off.
-            Game.Player.Character.IsInvincible = MHS;
+            Game.Player.Character.IsInvincible = neverDies;
         }
 
         public PedSelector()
@@ -104,8 +104,8 @@ namespace PedSelector
         public void OptionsMenu(UIMenu menu)
         {
             var OptionsMnu = menuPool.AddSubMenu(menu, "Options", "Change model settings.");
-            var thisMenu = new UIMenuCheckboxItem("Load All Weapons", GAW, "Auto load all weapons when user changes the ped model.");
-            var thisMenu2 = new UIMenuCheckboxItem("Never Dies", MHS, "Player never dies.");
+            var thisMenu = new UIMenuCheckboxItem("Load All Weapons", loadAllWeapons, "Auto load all weapons when user changes the ped model.");
+            var thisMenu2 = new UIMenuCheckboxItem("Never Dies", neverDies, "Player never dies.");
 
             OptionsMnu.AddItem(thisMenu);
             OptionsMnu.AddItem(thisMenu2);
@@ -114,15 +114,15 @@ namespace PedSelector
             {
                 if (item == thisMenu)
                 {
-                    GAW = checked_;
-                    if(GAW)
+                    loadAllWeapons = checked_;
+                    if(loadAllWeapons)
                     {
                         GiveAllWeapons();
                     }
                 }
                 else if(item == thisMenu2)
                 {
-                    MHS = checked_;
+                    neverDies = checked_;
                     MaxHealth();
                 }
             };
@@ -159,11 +159,11 @@ namespace PedSelector
                 Function.Call(Hash.SET_PED_DEFAULT_COMPONENT_VARIATION, Game.Player.Character.Handle);
                 if (AllowStuff)
                 {
-                    if (GAW)
+                    if (loadAllWeapons)
                     {
                         GiveAllWeapons();
                     }
-                    if (MHS)
+                    if (neverDies)
                     {
                         MaxHealth();
                     }
