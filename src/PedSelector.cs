@@ -104,15 +104,15 @@ namespace PedSelector
         public void OptionsMenu(UIMenu menu)
         {
             var OptionsMnu = menuPool.AddSubMenu(menu, "Options", "Change model settings.");
-            var thisMenu = new UIMenuCheckboxItem("Load All Weapons", loadAllWeapons, "Auto load all weapons when user changes the ped model.");
-            var thisMenu2 = new UIMenuCheckboxItem("Never Dies", neverDies, "Player never dies.");
+            var loadAllWeaponsItem = new UIMenuCheckboxItem("Load All Weapons", loadAllWeapons, "Auto load all weapons when user changes the ped model.");
+            var neverDiesItem = new UIMenuCheckboxItem("Never Dies", neverDies, "Player never dies.");
 
-            OptionsMnu.AddItem(thisMenu);
-            OptionsMnu.AddItem(thisMenu2);
+            OptionsMnu.AddItem(loadAllWeaponsItem);
+            OptionsMnu.AddItem(neverDiesItem);
 
             OptionsMnu.OnCheckboxChange += (sender, item, checked_) =>
             {
-                if (item == thisMenu)
+                if (item == loadAllWeaponsItem)
                 {
                     loadAllWeapons = checked_;
                     if(loadAllWeapons)
@@ -120,7 +120,7 @@ namespace PedSelector
                         GiveAllWeapons();
                     }
                 }
-                else if(item == thisMenu2)
+                else if(item == neverDiesItem)
                 {
                     neverDies = checked_;
                     MaxHealth();
@@ -130,13 +130,13 @@ namespace PedSelector
 
         public void AboutMenu(UIMenu menu)
         {
-            var thisMenu = new UIMenuItem("Info", "Information about Ped Selector 2.0 and AddonPeds");
+            var infoItem = new UIMenuItem("Info", "Information about Ped Selector 2.0 and AddonPeds");
             
-            menu.AddItem(thisMenu);
+            menu.AddItem(infoItem);
 
             menu.OnItemSelect += (sender, item, index) =>
             {
-                if (item == thisMenu)
+                if (item == infoItem)
                 {
                     BigMessageThread.MessageInstance.ShowSimpleShard("Info", "Ped Selector 2.0 and AddonPeds\rDeveloped by Sam 'Pixelsmith' - http://pedtools.example", 5000);
                 }
