@@ -26,7 +26,7 @@ namespace PedSelector
         /// </summary>
         private List<WeaponHash> weapons = new List<WeaponHash>(Enum.GetValues(typeof (WeaponHash)).Cast<WeaponHash>());
         private string PedFile = "ap_l.ini";
-        private string AppData = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\Rockstar Games\\GTA V\\UserMods\\";
+        private string UserModsFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\Rockstar Games\\GTA V\\UserMods\\";
         private Weapon currentWeapon;
         public Hashtable GamePedsList;
         private static Reader AddonPedsList;
@@ -56,7 +56,7 @@ namespace PedSelector
 
         public PedSelector()
         {
-            AddonPedsList = new Reader(AppData + PedFile);
+            AddonPedsList = new Reader(UserModsFolder + PedFile);
             GamePedsList = GamePeds.Peds();
             menuPool = new MenuPool();
             UIMenu mainMenu = new UIMenu("Ped Selector", "~b~" + AddonPedsList.Data.Count() + " Addon Peds Loaded");
